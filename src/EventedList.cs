@@ -41,9 +41,9 @@ public class EventedList<T> : System.Collections.Generic.List<T> {
     }
     public void Remove(T toRemove)
     {
-        // If the item is not found, the index is -1, and a REMOVE event is still recorded even
-        // though nothing is removed.
         var index = IndexOf(toRemove);
+        if (index < 0)
+            return;
         Events.Add( new RepeaterEvent {
             op = RepeaterOperation.REMOVE,
             index = index
