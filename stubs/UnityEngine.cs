@@ -14,12 +14,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if (obj is Component component)
-            {
-                Live.Remove(component);
-                component.gameObject.components.Remove(component);
-                return;
-            }
             var gameObject = (GameObject)obj;
             foreach (Transform child in gameObject.transform.children.ToArray())
             {
