@@ -115,7 +115,7 @@ public class SplitSceneNetworkManager : NetworkManager
         // broadcast get handled several times.
         disv.ReceivedBroadcast += (from, data) =>
         {
-            if (logLevel >= LogFilter.FilterLevel.Developer)
+            if (logLevel <= LogFilter.FilterLevel.Developer)
                 Debug.LogError("Recieved a broadcast");
             var splits = from.Split(':');
             foreach(string split in splits)

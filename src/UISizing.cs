@@ -24,11 +24,12 @@ public class BestFitUISizing : MonoBehaviour
     public void SetAspectRatio()
     {
         RectTransform rt = (transform as RectTransform);
-        var size = rt.rect.size;
+        // The anchor area, without the offsets that an earlier fit applied.
+        var size = rt.rect.size - rt.sizeDelta;
         // Only recalculates when the size changes, so the layout is not redone every frame.
         if (size != _prevSize)
         {
-            var tempPos = new Vector2(transform.position.x, transform.position.y);
+            var tempPos = transform.position;
             var sizeA = new Vector2(size.x, (size.x / AspectRatio.x) * AspectRatio.y);
             var sizeB = new Vector2(size.y / AspectRatio.y * AspectRatio.x, size.y);
             // Uses the smaller of the two candidates, so the box fits both ways. With a 300x600
@@ -39,10 +40,8 @@ public class BestFitUISizing : MonoBehaviour
             var diff = (size - sizeIWant) / 2;
             rt.offsetMin = diff;
             rt.offsetMax = diff * -1f;
-            // Saves the size after the change, so the shrunken rect doesn't count as a new size on
-            // the next frame.
-            _prevSize = rt.rect.size;
-            // Puts back the world x and y in case changing the offsets moved the pivot.
+            _prevSize = size;
+            // Puts back the world position in case changing the offsets moved the pivot.
             transform.position = tempPos;
         }
     }

@@ -182,11 +182,11 @@ namespace UnityEngine.Networking
 
     public static class LogFilter
     {
-        // More detail is a higher level; Developer is the most detailed.
+        // More detail is a lower level; Developer is the most detailed.
         public enum FilterLevel
         {
-            Info,
-            Developer
+            Developer = 0,
+            Info = 2
         }
     }
 }

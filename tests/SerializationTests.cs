@@ -15,8 +15,7 @@ public class SerializationTests : EngineTest
 
         protected override void OnBeforeSerialize()
         {
-            cell = new Vector2Int(0, 0);
-            level = 0;
+            level = cell.x + cell.y;
         }
 
         protected override void OnAfterDeserialize()
@@ -38,7 +37,7 @@ public class SerializationTests : EngineTest
     }
 
     [Fact]
-    public void SerializedNetworkBehaviourStoresAndRestoresFieldsBeforeItsHooks()
+    public void SerializedNetworkBehaviourStoresWhatItsHookPreparedAndRestoresBeforeItsHook()
     {
         var tile = new GameObject("Tile").AddComponent<Tile>();
         tile.cell = new Vector2Int(4, 9);
@@ -50,7 +49,7 @@ public class SerializationTests : EngineTest
         tile.level = -1;
         receiver.OnAfterDeserialize();
 
-        Assert.Equal((new Vector2Int(4, 9), 6), tile.seen);
+        Assert.Equal((new Vector2Int(4, 9), 13), tile.seen);
         Assert.False(tile.OnSerialize(new NetworkWriter(), true));
     }
 }

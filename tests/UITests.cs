@@ -177,7 +177,8 @@ public class LayoutTests : EngineTest
     [Fact]
     public void BestFitFitsTheAspectRatioCentred()
     {
-        var rect = Rect("Fit", Rect("Screen", null, new Vector2(300, 600)), Vector2.zero);
+        var screen = Rect("Screen", null, new Vector2(300, 600));
+        var rect = Rect("Fit", screen, Vector2.zero);
         rect.anchorMin = Vector2.zero;
         rect.anchorMax = Vector2.one;
         rect.gameObject.AddComponent<BestFitUISizing>();
@@ -189,6 +190,11 @@ public class LayoutTests : EngineTest
             Assert.Equal(new Vector2(0, 75), rect.offsetMin);
             Assert.Equal(new Vector2(0, -75), rect.offsetMax);
         }
+
+        // A resized screen is fitted from its whole area, not from the box of the last fit.
+        screen.sizeDelta = new Vector2(600, 600);
+        Engine.RunFrame(0.1f);
+        Assert.Equal(new Vector2(400, 600), rect.rect.size);
     }
 
     [Fact]

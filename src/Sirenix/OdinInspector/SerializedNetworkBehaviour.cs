@@ -34,11 +34,11 @@ namespace Sirenix.OdinInspector
 
         void ISerializationCallbackReceiver.OnBeforeSerialize()
         {
-            // The subclass hook runs after Odin has serialized the object, so changes made in the
-            // hook are not included in that pass.
-            UnitySerializationUtility.SerializeUnityObject(this, ref this.serializationData);
-
+            // The subclass hook runs before Odin serializes the object, so changes made in the
+            // hook are included in that pass.
             this.OnBeforeSerialize();
+
+            UnitySerializationUtility.SerializeUnityObject(this, ref this.serializationData);
         }
 
         /// <summary>
