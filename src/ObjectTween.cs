@@ -59,7 +59,6 @@ public class ObjectTween : MonoBehaviour
     {
         if (_timeElapsed < totalTime)
         {
-            var t = this.transform;
             _timeElapsed += Time.deltaTime;
             // The ratio can go past 1 on the last frame, and Lerp clamps it to 1. With a totalTime
             // of 0 nothing moves and Finished fires on the first Update.
