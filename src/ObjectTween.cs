@@ -94,7 +94,7 @@ public class ObjectTween : MonoBehaviour
     {
         // The temporary object takes go's old parent and world pose, and is destroyed when the
         // tween finishes.
-        var start = new GameObject("TempObject", new System.Type[] { typeof(RectTransform) });
+        var start = new GameObject("TempObject", typeof(RectTransform));
         start.transform.AbsorbTransform(go.transform);
         // worldPositionStays is true, so go keeps its place on screen when it moves to the new
         // parent.
