@@ -48,9 +48,8 @@ public class SplitSceneNetworkManager : NetworkManager
                 // In Cinema mode every button found is hidden and both built-in GUIs are switched
                 // off, so nothing on the host screen can be interacted with.
                 Button[] buttons = FindObjectsOfType<Button>();
-                List<Button> list = new List<Button>(buttons);
 
-                foreach (Button button in list)
+                foreach (Button button in buttons)
                 {
                     button.gameObject.SetActive(false);
                 }
