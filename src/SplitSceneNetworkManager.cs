@@ -97,22 +97,22 @@ public class SplitSceneNetworkManager : NetworkManager
         // The server starts before discovery, so a client that hears the broadcast always finds
         // something listening.
         StartServer();
-        SyvavikNetworkDiscovery disv = GetComponent<SyvavikNetworkDiscovery>();
+        SyvavikNetworkDiscovery discovery = GetComponent<SyvavikNetworkDiscovery>();
         // Any earlier broadcast is stopped before Initialize, so the host does not run two
         // broadcasts.
-        disv.StopBroadcast();
-        disv.Initialize();
-        disv.StartAsServer();
+        discovery.StopBroadcast();
+        discovery.Initialize();
+        discovery.StartAsServer();
     }
 
     public void StartSearch()
     {
-        SyvavikNetworkDiscovery disv = GetComponent<SyvavikNetworkDiscovery>();
-        disv.Initialize();
-        disv.StartAsClient();
+        SyvavikNetworkDiscovery discovery = GetComponent<SyvavikNetworkDiscovery>();
+        discovery.Initialize();
+        discovery.StartAsClient();
         // A new handler is added on each call, so calling this more than once makes every
         // broadcast get handled several times.
-        disv.ReceivedBroadcast += (from, data) =>
+        discovery.ReceivedBroadcast += (from, data) =>
         {
             if (logLevel <= LogFilter.FilterLevel.Developer)
                 Debug.LogError("Recieved a broadcast");
